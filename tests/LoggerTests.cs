@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Principal;
+using System.Text;
 using System.Web;
 using System.Web.Hosting;
 using System.Xml.Linq;
@@ -62,11 +63,28 @@ namespace ZenreRa.Infrastructure.Logging.Tests
             }
         }
 
-        [Fact]
-        public void SaveLog_InsideRequest_WritesRequestAndUser()
+        private class PostRequest : SimpleWorkerRequest
         {
-            var request = new SimpleWorkerRequest("/app", path, "page.aspx", "id=7", new StringWriter());
-            HttpContext.Current = new HttpContext(request) { User = new GenericPrincipal(new GenericIdentity("bob"), null) };
+            private readonly byte[] body = Encoding.ASCII.GetBytes("name=%3Cb%3Ex%3C%2Fb%3E");
+
+            public PostRequest() : base("/app", path, "page.aspx", "id=7", new StringWriter()) { }
+
+            public override string GetHttpVerbName() { return "POST"; }
+
+            public override string GetKnownRequestHeader(int index)
+            {
+                if (index == HeaderContentType) return "application/x-www-form-urlencoded";
+                return index == HeaderContentLength ? body.Length.ToString() : base.GetKnownRequestHeader(index);
+            }
+
+            public override byte[] GetPreloadedEntityBody() { return body; }
+        }
+
+        [Fact]
+        public void SaveLog_InsideRequest_WritesRequestUserAndMarkupPostedInForm()
+        {
+            HttpContext.Current = new HttpContext(new PostRequest()) { User = new GenericPrincipal(new GenericIdentity("bob"), null) };
+            HttpContext.Current.Request.ValidateInput();
             XElement root;
             try
             {
@@ -78,7 +96,8 @@ namespace ZenreRa.Infrastructure.Logging.Tests
             }
 
             Assert.Equal("http://127.0.0.1/app/page.aspx?id=7", (string)root.Attribute("Url"));
-            Assert.Equal("GET", (string)root.Attribute("HttpMethod"));
+            Assert.Equal("POST", (string)root.Attribute("HttpMethod"));
+            Assert.Equal("<b>x</b>", HttpUtility.ParseQueryString((string)root.Attribute("Form"))["name"]);
             Assert.Equal("127.0.0.1", (string)root.Attribute("UserHost"));
             Assert.Equal("true", (string)root.Attribute("IsLocal"));
             Assert.Equal("true", (string)root.Attribute("IsAuthenticated"));

@@ -24,7 +24,7 @@ namespace ZenreRa.Infrastructure.Logging
                 root.SetAttributeValue(TagName.RequestType, request.RequestType);
                 root.SetAttributeValue(TagName.UserAgent, request.UserAgent);
                 root.SetAttributeValue(TagName.UserHostName, request.UserHostName);
-                if (request.Form != null) root.SetAttributeValue(TagName.Form, request.Form);
+                if (request.Unvalidated.Form != null) root.SetAttributeValue(TagName.Form, request.Unvalidated.Form);
 
                 if (httpContext.User != null && httpContext.User.Identity != null)
                 {
