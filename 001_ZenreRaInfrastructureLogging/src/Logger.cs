@@ -36,7 +36,7 @@ namespace ZenreRa.Infrastructure.Logging
 
         internal static string GetFilePath(DateTime dateTime)
         {
-            return Path.Combine(PathSetting, String.Format("{0:yyyy_MM_dd_hh_mm_ss}({1}).xml", dateTime, Guid.NewGuid()));
+            return Path.Combine(PathSetting, String.Format("{0:yyyy_MM_dd_HH_mm_ss}({1}).xml", dateTime, Guid.NewGuid()));
         }
     }
 }
